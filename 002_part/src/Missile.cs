@@ -42,7 +42,7 @@ public class Missile : MonoBehaviour {
 			Destroy (other.transform.root.gameObject);
 		
 			Destroy (gameObject);
-			PlayerPrefs.SetInt ("Score", PlayerPrefs.GetInt ("Lives", 5) + 10);
+			PlayerPrefs.SetInt ("Score", PlayerPrefs.GetInt ("Score", 0) + 10);
 		} 
 		print ("Collde");
 	}
