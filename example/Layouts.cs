@@ -44,7 +44,7 @@ public static class Layouts {
 
 	static GameObject Make(string name, Transform parent, Vector3 localPosition, params Type[] types) {
 		GameObject g = new GameObject(name, types);
-		g.transform.SetParent(parent);
+		g.transform.SetParent(parent, false);
 		g.transform.localPosition = localPosition;
 		return g;
 	}
@@ -230,8 +230,7 @@ public static class Layouts {
 		Designator.AirStrikeAirPlane = AirPlane;
 
 		// Soldiers, the positions they move between, and cover.
-		Friends = new[] { Soldier("Friend1", "GoodGuy", new Vector3(-5, 0, 0), 0, 10), Soldier("Friend2", "GoodGuy", new Vector3(5, 0, 0), 0, 10) };
-		Enemies = new[] { Soldier("Enemy1", "BadGuy", new Vector3(-5, 0, 20), 180, 1), Soldier("Enemy2", "BadGuy", new Vector3(5, 0, 20), 180, 1) };
+		Friends = new[] { Soldier("Friend1", "GoodGuy", new Vector3(-5, 0, 0), 0, 10), Soldier("Friend2", "GoodGuy", new Vector3(5, 0, 0), 0, 10), Soldier("Friend3", "GoodGuy", new Vector3(0, 0, -3), 0, 10) };
 		foreach (Vector3 p in new[] { new Vector3(-8, 0, 10), new Vector3(0, 0, 12), new Vector3(8, 0, 10) }) {
 			Make("AttackingPosition", null, p).tag = "Attacking Position";
 		}
@@ -243,24 +242,29 @@ public static class Layouts {
 			Sphere(Make("Crate", null, new Vector3(-12 + 12 * i, 0.5f, -4.5f)), 1, false);
 		}
 
-		// Reinforcements: a carrier with four seats that waits at base.
+		// The enemies arrive by carrier: it starts at base with all four seats taken, drops them
+		// and comes back for the dead.
 		Pool = Make<EnemyPool>("EnemyPool");
-		Pool.EnemyDeployNumber = 2;
-		Carrier = Make("Carrier", null, new Vector3(30, 10, 60), typeof(Carrier)).GetComponent<Carrier>();
+		Pool.EnemyDeployNumber = 4;
+		Carrier = Make("Carrier", null, new Vector3(20, 5, 45), typeof(Carrier)).GetComponent<Carrier>();
 		Carrier.tag = "Carrier";
 		Carrier.maxTroops = 4;
 		Carrier.speed = 10;
 		Carrier.stoppingDistance = 1;
-		Carrier.StartPos = Make("CarrierBase", null, new Vector3(30, 10, 60)).transform;
-		Carrier.TroopsDropPos = Make("DropPoint", null, new Vector3(0, 0, 25)).transform;
+		Carrier.StartPos = Make("CarrierBase", null, new Vector3(20, 5, 45)).transform;
+		Carrier.TroopsDropPos = Make("DropPoint", null, new Vector3(0, 0, 45)).transform;
 		Carrier.ReturnPos = Carrier.StartPos;
+		Enemies = new NPCAI[4];
 		for (int i = 0; i < 4; i++) {
-			Make("Seat", Carrier.transform, new Vector3(i < 2 ? -1 : 1, 0, i % 2 == 0 ? -1 : 1), typeof(Seat));
+			Vector3 seat = new Vector3(i < 2 ? -1 : 1, 0, i % 2 == 0 ? -1 : 1);
+			Make("Seat", Carrier.transform, seat, typeof(Seat));
+			Enemies[i] = Soldier("Enemy" + (i + 1), "BadGuy", Carrier.transform.position + seat, 180, 0.5f);
+			Enemies[i].transform.SetParent(Carrier.transform);
 		}
 
 		// Vehicles.
 		Weapon tankGun, chopperGun;
-		GameObject tank = Vehicle("Tank", new Vector3(-30, 0, 70), 45, 5, out tankGun);
+		GameObject tank = Vehicle("Tank", new Vector3(-30, 0, 70), 45, 0.5f, out tankGun);
 		tank.AddComponent<NavMeshAgent>().speed = 4;
 		Tank = tank.AddComponent<TankAI>();
 		Tank.SpawnTime = 12;
@@ -269,7 +273,7 @@ public static class Layouts {
 		tankGun.transform.SetParent(Tank.Turret);
 		Tank.Gun = tankGun;
 		Tank.aimaccuracyerror = 0.2f;
-		GameObject chopper = Vehicle("Chopper", new Vector3(40, 15, 0), 30, 2, out chopperGun);
+		GameObject chopper = Vehicle("Chopper", new Vector3(40, 15, 0), 30, 0.5f, out chopperGun);
 		Chopper = chopper.AddComponent<ChopperAI>();
 		Chopper.gun = chopperGun;
 		Chopper.Speed = 8;
