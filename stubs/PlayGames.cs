@@ -45,7 +45,7 @@ namespace GooglePlayGames
 
 		public static PlayGamesPlatform Activate()
 		{
-			Instance = new PlayGamesPlatform();
+			if (Instance == null) Instance = new PlayGamesPlatform();
 			UnityEngine.Social.Active = Instance;
 			return Instance;
 		}
