@@ -280,6 +280,11 @@ public class BattleTests : Host {
 		// Hit by the enemy, the friend runs to the nearest cover point with a crate between.
 		Assert.True(enemy.Gun.Bulletsleft < 30);
 		Assert.True(Vector3.Distance(friend.transform.position, Layouts.CoverPoints[1].position) < 0.5f);
+
+		// Out of the sight sphere, the target is dropped.
+		enemy.transform.position = new Vector3(-5, 0, 60);
+		Run(0.02f);
+		Assert.Null(friend.Target);
 	}
 
 	[Fact]

@@ -116,6 +116,7 @@ public class MenuTests : Host {
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.True(Menu.NoLifeWarning.activeSelf);
 		Assert.Equal(5, PlayerPrefs.GetInt("LevelToLoad"));
+		Assert.Matches("wait [0-9]+ seconds", Menu.NoLifeMessageTxt.text);
 		Menu.NoLifeWarningHide();
 		Assert.False(Menu.NoLifeWarning.activeSelf);
 
@@ -184,6 +185,14 @@ public class MenuTests : Host {
 		Assert.Equal(5, PlayerPrefs.GetInt("Lives", 5));
 		Assert.Equal(0, PlayerPrefs.GetInt("Immortal"));
 		Assert.Equal(0, PlayerPrefs.GetInt("AdsPurchased"));
+
+		// A deferred purchase or a store error also frees the store.
+		Initializestore.storeStatus = StoreStatus.Busy;
+		StoreEvents.OnMarketPurchaseDeferred(Storeitems.Lives200, "pending");
+		Assert.Equal(StoreStatus.Ready, Initializestore.storeStatus);
+		Initializestore.storeStatus = StoreStatus.Busy;
+		StoreEvents.OnUnexpectedStoreError(3);
+		Assert.Equal(StoreStatus.Ready, Initializestore.storeStatus);
 
 		// While not ready a tap buys nothing.
 		Initializestore.storeStatus = StoreStatus.NotReady;
