@@ -80,13 +80,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (!obj) return;
-			var g = obj as GameObject;
-			if (g == null) {
-				var c = (Component)obj;
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-				return;
-			}
+			var g = (GameObject)obj;
 			foreach (Transform child in g.transform.children.ToArray())
 				Destroy(child.gameObject);
 			g.destroyed = true;
