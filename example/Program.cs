@@ -38,10 +38,14 @@ public static class Program {
 			Layouts.Player.hitPoints, GameObject.FindGameObjectsWithTag("GoodGuy").Length, PlayerPrefs.GetInt("Score", 0), ScoreManager.Score);
 	}
 
+	// The player marks the vehicle with the designator; the call is answered only when a strike is
+	// available and the ray reaches the vehicle.
 	static void AirStrike(Transform target) {
 		Layouts.Designator.RayOriginator.LookAt(target.position + Vector3.up);
 		Layouts.Designator.CallAirStrike();
-		say.WriteLine("  t={0,4:F0}s air strike called on {1}: plane {2}", clock, target.name, Layouts.AirPlane.gameObject.activeSelf ? "on its way" : "not sent");
+		if (Layouts.AirPlane.gameObject.activeSelf) {
+			say.WriteLine("  t={0,4:F0}s air strike called on {1}: the plane is on its way", clock, target.name);
+		}
 	}
 
 	public static void Main() {
@@ -90,20 +94,15 @@ public static class Program {
 		Engine.Frame(0.02f);
 		say.WriteLine("Aiming touch: AimH {0}, AimV {1}, marker drawn {2}", ScreenTouch.AimH, ScreenTouch.AimV, GUI.drawn.Count);
 
-		bool tankCalled = false, chopperCalled = false;
 		float nextReport = 0;
 		while (clock < 120 && !Layouts.Game.SuccessMenu.activeSelf && !Layouts.Game.GameOverMenu.activeSelf) {
 			if (clock >= nextReport) {
 				BattleState();
 				nextReport += 5;
 			}
-			if (!tankCalled && clock > 22) {
-				tankCalled = true;
-				AirStrike(Layouts.Tank.transform);
-			}
-			if (!chopperCalled && clock > 38) {
-				chopperCalled = true;
-				AirStrike(Layouts.Chopper.transform);
+			GameObject vehicle = Layouts.Game.VehicleSet.FirstOrDefault(v => v != null && v.activeSelf);
+			if (vehicle != null && !Layouts.AirPlane.gameObject.activeSelf) {
+				AirStrike(vehicle.transform);
 			}
 			Frames(0.5f);
 		}
