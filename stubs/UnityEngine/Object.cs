@@ -155,7 +155,7 @@ namespace UnityEngine
 		public GameObject gameObject;
 		// Life-cycle state kept by the engine stand-in: Awake ran, Start ran, OnEnable ran.
 		internal bool awoken, started, running;
-		internal override bool alive { get { return !destroyed && !gameObject.destroyed; } }
+		internal override bool alive { get { return !gameObject.destroyed; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
