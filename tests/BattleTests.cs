@@ -29,7 +29,8 @@ public class BattleTests : Host {
 
 	[Fact]
 	public void LevelIsWonWhenQuotaUsedEnemiesDownAndVehiclesGone() {
-		LoadBattle();
+		LoadMenu();
+		Application.LoadLevel(11);
 		Assert.False(Game.PauseMenu.activeSelf || Game.SuccessMenu.activeSelf || Game.GameOverMenu.activeSelf || Game.LoadingScreen.activeSelf);
 		Assert.Equal(4, PlayerPrefs.GetInt("Lives"));
 		Assert.True(Game.nextButton.activeSelf);
@@ -55,13 +56,13 @@ public class BattleTests : Host {
 		Assert.True(Game.SuccessMenu.activeSelf);
 		Assert.False(Game.GameControls.activeSelf);
 		Assert.Equal(0, Time.timeScale);
-		Assert.Equal(2, PlayerPrefs.GetInt("Environment1"));
+		Assert.Equal(12, PlayerPrefs.GetInt("Environment2"));
 		Assert.Equal(5, PlayerPrefs.GetInt("Lives"));
 		Assert.Contains("Update Score Success", log);
 
 		Game.Next();
 		Run(0.02f);
-		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(12, Application.loadedLevel);
 		Assert.Equal(1, Time.timeScale);
 		Application.LoadLevel(10);
 		Assert.False(Layouts.Game.nextButton.activeSelf);
@@ -71,6 +72,9 @@ public class BattleTests : Host {
 		Layouts.Game.Exit();
 		Run(0.02f);
 		Assert.Equal(0, Application.loadedLevel);
+		// Levels 11 and 12 are open in world 2; world 1 keeps its first level only.
+		Assert.Equal(new[] { true, true, false, false, false, false, false, false, false, false }, Layouts.Menu.lvlButtonsE2.Select(b => b.interactable));
+		Assert.Equal(1, Layouts.Menu.lvlButtonsE1.Count(b => b.interactable));
 	}
 
 	[Fact]

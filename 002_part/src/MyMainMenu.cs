@@ -53,11 +53,12 @@ public class MyMainMenu : MonoBehaviour {
         clickSnd = GetComponent<AudioSource>();
         // Environment1 holds the count of unlocked levels; every button from that index up to 9 is
         // locked. A stored value of 3 leaves buttons 0 to 2 usable. The arrays need at least 10
-        // entries.
+        // entries. Environment2 holds a build index (12 after winning level 11), so 10 is taken
+        // off to count world 2's unlocked levels.
         for (int i = PlayerPrefs.GetInt("Environment1" , 1); i < 10; i++) {
             lvlButtonsE1[i].interactable = false;
         }
-        for (int i = PlayerPrefs.GetInt("Environment2" , 1); i < 10; i++) {
+        for (int i = PlayerPrefs.GetInt("Environment2" , 11) - 10; i < 10; i++) {
             lvlButtonsE2[i].interactable = false;
         }
         // All gun models start hidden; ShowGunMnu shows only the current one.
