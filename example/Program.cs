@@ -112,6 +112,7 @@ public static class Program {
 		Layouts.Game.Exit();
 		Frames(0.1f);
 		MenuState("Back in the menu");
+		say.WriteLine("Store: {0}", Initializestore.storeStatus);
 		say.WriteLine("Level buttons usable: {0}", Layouts.Menu.lvlButtonsE1.Concat(Layouts.Menu.lvlButtonsE2).Count(b => b.interactable));
 		Layouts.Menu.Quit();
 		say.WriteLine("Quit: {0}", Engine.quit);

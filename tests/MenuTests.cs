@@ -175,6 +175,11 @@ public class MenuTests : Host {
 		typeof(Initializestore).GetField("count", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		LoadMenu();
 		Assert.Equal(StoreStatus.Ready, Initializestore.storeStatus);
+		// Back from a level (which cost a life), the store is still ready.
+		Application.LoadLevel(1);
+		Layouts.Game.Exit();
+		Run(0.02f);
+		Assert.Equal(StoreStatus.Ready, Initializestore.storeStatus);
 
 		var seen = new List<StoreStatus>();
 		StoreEvents.OnMarketPurchaseCancelled = (Action<PurchasableVirtualItem>)(i => seen.Add(Initializestore.storeStatus)) + StoreEvents.OnMarketPurchaseCancelled;
@@ -182,7 +187,7 @@ public class MenuTests : Host {
 		Layouts.Store.BuyUnlimitedLives();
 		Assert.Equal(new[] { StoreStatus.Busy, StoreStatus.Busy }, seen);
 		Assert.Equal(StoreStatus.Ready, Initializestore.storeStatus);
-		Assert.Equal(5, PlayerPrefs.GetInt("Lives", 5));
+		Assert.Equal(4, PlayerPrefs.GetInt("Lives"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Immortal"));
 		Assert.Equal(0, PlayerPrefs.GetInt("AdsPurchased"));
 

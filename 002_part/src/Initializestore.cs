@@ -18,14 +18,14 @@ public class Initializestore : MonoBehaviour {
 	void Start () 
 	{
 		current = this;
-		// Purchases are refused until the store-initialized callback sets Ready.
-		storeStatus = StoreStatus.NotReady;
 		DontDestroyOnLoad(gameObject);
 
 		#region events
 		if (count == 0) 
 		{
 			count++;
+			// Purchases are refused until the store-initialized callback sets Ready.
+			storeStatus = StoreStatus.NotReady;
 			
 			// Subscribe to store events...
 			StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
