@@ -181,6 +181,8 @@ public class BattleTests : Host {
 		Layouts.Enemies[0].gameObject.SetActive(false);
 		Run(5);
 		Assert.Equal(new[] { Layouts.Enemies[1].transform }, inSight);
+		// The lock passes to the enemy still in sight, 5 to the right.
+		Assert.Equal(-0.2f, ScreenTouch.AimH, 3);
 	}
 
 	[Fact]

@@ -53,6 +53,10 @@ public class AutoTarget : MonoBehaviour
 					theTarget = null;
 				}
 			}
+			else
+			{
+				theTarget = null;
+			}
 
 		}
 
