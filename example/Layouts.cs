@@ -243,7 +243,7 @@ public static class Layouts {
 		}
 
 		// The enemies arrive by carrier: it starts at base with all four seats taken, drops them
-		// and comes back for the dead.
+		// and comes back for the dead. Each drop sends them to their start point on the field.
 		Pool = Make<EnemyPool>("EnemyPool");
 		Pool.EnemyDeployNumber = 4;
 		Carrier = Make("Carrier", null, new Vector3(20, 5, 45), typeof(Carrier)).GetComponent<Carrier>();
@@ -260,6 +260,7 @@ public static class Layouts {
 			Make("Seat", Carrier.transform, seat, typeof(Seat));
 			Enemies[i] = Soldier("Enemy" + (i + 1), "BadGuy", Carrier.transform.position + seat, 180, 0.5f);
 			Enemies[i].transform.SetParent(Carrier.transform);
+			Enemies[i].startMovPosition.position = new Vector3(-6 + 4 * i, 0, 25);
 		}
 
 		// Vehicles.

@@ -13,10 +13,11 @@ public class BattleTests : Host {
 		return soldier.GetComponent<MyNPCHealth>();
 	}
 
-	// Out of the carrier and facing the friends, as a drop would leave it.
+	// Out of the carrier and facing the friends, as a drop would leave it, with its start point there.
 	static NPCAI Place(NPCAI enemy, Vector3 position) {
 		enemy.transform.parent = null;
 		enemy.transform.position = position;
+		enemy.startMovPosition.position = position;
 		enemy.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
 		return enemy;
 	}
@@ -300,8 +301,10 @@ public class BattleTests : Host {
 		NPCAI near = Layouts.Friends[0], far = Layouts.Friends[1], enemy = Layouts.Enemies[0];
 		near.Gun.lethality = 0;
 		enemy.Gun.lethality = 0;
-		far.transform.position = new Vector3(40, 0, -30);
-		Run(0.02f);
+		far.startMovPosition.position = far.transform.position = new Vector3(40, 0, -30);
+		// Deployed at start, the near friend walks to its start point.
+		Run(1.02f);
+		Assert.True(Vector3.Distance(near.transform.position, near.startMovPosition.position) < 0.1f);
 		Place(enemy, new Vector3(-5, 0, 20)).IsDeployed = true;
 		Run(1);
 		// The far friend turned to the shots and walks toward them.
@@ -318,7 +321,7 @@ public class BattleTests : Host {
 		Assert.Equal(fallen, near.transform.position);
 
 		// At 10 s the survivor leaves for an attacking position.
-		Run(8.2f);
+		Run(7.2f);
 		far.transform.position = new Vector3(0, 0, -10);
 		Run(9.5f);
 		GameObject[] places = GameObject.FindGameObjectsWithTag("Attacking Position");
@@ -333,9 +336,11 @@ public class BattleTests : Host {
 		NPCAI[] enemies = Layouts.Enemies;
 		Layouts.Pool.EnemyDeployNumber = 8;
 		Vector3 drop = Layouts.Carrier.TroopsDropPos.position;
+		// Dropped near the drop point, each walks off toward its start point.
+		System.Action<NPCAI> dropped = e => Assert.True(e.IsDeployed && e.transform.parent == null && Vector3.Distance(e.transform.position, drop) < 15 && Vector3.Angle(e.transform.forward, e.startMovPosition.position - e.transform.position) < 1);
 		// The carrier starts full: it flies at once and drops its troops.
 		Run(5);
-		Assert.All(enemies, e => Assert.True(e.IsDeployed && e.transform.parent == null && Vector3.Distance(e.transform.position, drop) < 5));
+		Assert.All(enemies, dropped);
 		foreach (NPCAI e in enemies) {
 			Health(e).Health = 0;
 		}
@@ -346,7 +351,7 @@ public class BattleTests : Host {
 		Assert.False(Layouts.Pool.AllEnemiesEliminated);
 
 		Run(5);
-		Assert.All(enemies, e => Assert.True(e.IsDeployed && e.transform.parent == null && Vector3.Distance(e.transform.position, drop) < 5));
+		Assert.All(enemies, dropped);
 		Assert.True(Layouts.Pool.AllEnemiesEliminated);
 		Run(5);
 		Assert.True(Layouts.Carrier.atbase);

@@ -37,15 +37,13 @@ public class NPCAI : MonoBehaviour
         // Deploying warps the agent onto the NavMesh where the soldier landed before it is given a
         // destination.
         set {
+            isDeployed = value; 
             if (value) {
                 nav.Warp(transform.position);
                 anim.SetBool("Falling", false);
                 anim.SetTrigger("Landed");
                 Move(startMovPosition.position);
             }
-            // isDeployed is set after Move, so this first Move is skipped unless the soldier was
-            // already deployed.
-            isDeployed = value; 
             
         }
     }
