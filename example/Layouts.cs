@@ -117,7 +117,7 @@ public static class Layouts {
 		return c;
 	}
 
-	public static NPCAI Soldier(string name, string tag, Vector3 position, float facing, float lethality) {
+	public static NPCAI Soldier(string name, string tag, Vector3 position, float facing, float lethality, Vector3 start) {
 		GameObject s = Make(name, typeof(Animator), typeof(NavMeshAgent), typeof(AudioSource), typeof(MyNPCHealth), typeof(NPCSight), typeof(NPCCover), typeof(NPCAI), typeof(NPCInverseKinematics));
 		s.tag = tag;
 		s.transform.position = position;
@@ -136,7 +136,7 @@ public static class Layouts {
 		NPCAI ai = s.GetComponent<NPCAI>();
 		ai.Gun = Weapon(s.transform, new Vector3(0.3f, 1.3f, 0.3f), lethality).GetComponent<Weapon>();
 		ai.aimaccuracyerror = 0.1f;
-		ai.startMovPosition = Make("StartMove", null, position + new Vector3(0, 0, facing == 0 ? 3 : -3)).transform;
+		ai.startMovPosition = Make("StartMove", null, start).transform;
 		NPCInverseKinematics ik = s.GetComponent<NPCInverseKinematics>();
 		ik.leftHandGrip = Make("LeftGrip", ai.Gun.transform, new Vector3(0, 0, 0.3f)).transform;
 		ik.rightHandGrip = Make("RightGrip", ai.Gun.transform, new Vector3(0, -0.1f, -0.1f)).transform;
@@ -230,7 +230,7 @@ public static class Layouts {
 		Designator.AirStrikeAirPlane = AirPlane;
 
 		// Soldiers, the positions they move between, and cover.
-		Friends = new[] { Soldier("Friend1", "GoodGuy", new Vector3(-5, 0, 0), 0, 10), Soldier("Friend2", "GoodGuy", new Vector3(5, 0, 0), 0, 10), Soldier("Friend3", "GoodGuy", new Vector3(0, 0, -3), 0, 10) };
+		Friends = new[] { Soldier("Friend1", "GoodGuy", new Vector3(-5, 0, 0), 0, 10, new Vector3(-5, 0, 3)), Soldier("Friend2", "GoodGuy", new Vector3(5, 0, 0), 0, 10, new Vector3(5, 0, 3)), Soldier("Friend3", "GoodGuy", new Vector3(0, 0, -3), 0, 10, Vector3.zero) };
 		foreach (Vector3 p in new[] { new Vector3(-8, 0, 10), new Vector3(0, 0, 12), new Vector3(8, 0, 10) }) {
 			Make("AttackingPosition", null, p).tag = "Attacking Position";
 		}
@@ -258,9 +258,8 @@ public static class Layouts {
 		for (int i = 0; i < 4; i++) {
 			Vector3 seat = new Vector3(i < 2 ? -1 : 1, 0, i % 2 == 0 ? -1 : 1);
 			Make("Seat", Carrier.transform, seat, typeof(Seat));
-			Enemies[i] = Soldier("Enemy" + (i + 1), "BadGuy", Carrier.transform.position + seat, 180, 0.5f);
+			Enemies[i] = Soldier("Enemy" + (i + 1), "BadGuy", Carrier.transform.position + seat, 180, 0.5f, new Vector3(-6 + 4 * i, 0, 25));
 			Enemies[i].transform.SetParent(Carrier.transform);
-			Enemies[i].startMovPosition.position = new Vector3(-6 + 4 * i, 0, 25);
 		}
 
 		// Vehicles.
