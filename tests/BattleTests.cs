@@ -334,7 +334,7 @@ public class BattleTests : Host {
 		Remove(Layouts.Friends);
 		Remove(Layouts.Tank, Layouts.Chopper);
 		NPCAI[] enemies = Layouts.Enemies;
-		Layouts.Pool.EnemyDeployNumber = 8;
+		Layouts.Pool.EnemyDeployNumber = 7;
 		Vector3 drop = Layouts.Carrier.TroopsDropPos.position;
 		// Dropped near the drop point, each walks off toward its start point.
 		System.Action<NPCAI> dropped = e => Assert.True(e.IsDeployed && e.transform.parent == null && Vector3.Distance(e.transform.position, drop) < 15 && Vector3.Angle(e.transform.forward, e.startMovPosition.position - e.transform.position) < 1);
@@ -344,14 +344,19 @@ public class BattleTests : Host {
 		foreach (NPCAI e in enemies) {
 			Health(e).Health = 0;
 		}
+		// Three seats now: the fourth enemy waits, with no seat free, and the quota is reached first.
+		Layouts.Carrier.maxTroops = 3;
 		Run(5.2f);
 		Assert.True(Layouts.Carrier.atbase);
-		Assert.All(enemies, e => Assert.True(e.gameObject.activeSelf && !e.IsDeployed && e.transform.parent == Layouts.Carrier.transform));
-		Assert.All(enemies, e => Assert.Equal(100, Health(e).Health));
+		NPCAI[] seated = enemies.Take(3).ToArray();
+		Assert.All(seated, e => Assert.True(e.gameObject.activeSelf && !e.IsDeployed && e.transform.parent == Layouts.Carrier.transform));
+		Assert.All(seated, e => Assert.Equal(100, Health(e).Health));
+		Assert.False(enemies[3].gameObject.activeSelf);
 		Assert.False(Layouts.Pool.AllEnemiesEliminated);
 
 		Run(5);
-		Assert.All(enemies, dropped);
+		Assert.All(seated, dropped);
+		Assert.False(enemies[3].gameObject.activeSelf);
 		Assert.True(Layouts.Pool.AllEnemiesEliminated);
 		Run(5);
 		Assert.True(Layouts.Carrier.atbase);

@@ -64,6 +64,7 @@ public class EnemyPool : MonoBehaviour {
 	{
 		if(!currCarrier || !currCarrier.hasSpace())
 		{
+			currCarrier = null;
 			foreach (Carrier carrier in AllCarriers) 
 			{
 				if(carrier.hasSpace() && carrier.atbase)
