@@ -259,7 +259,7 @@ public class BattleTests : Host {
 	[Fact]
 	public void SoldiersTargetAimFireReloadAndTakeCover() {
 		LoadBattle();
-		Remove(Layouts.Friends[1], Layouts.Friends[2], Layouts.Enemies[1], Layouts.Enemies[2], Layouts.Enemies[3], Layouts.Chopper);
+		Remove(Layouts.Friends[1], Layouts.Friends[2], Layouts.Enemies[2], Layouts.Enemies[3], Layouts.Chopper);
 		NPCAI friend = Layouts.Friends[0], enemy = Layouts.Enemies[0];
 		friend.Gun.lethality = 0;
 		enemy.Gun.lethality = 0;
@@ -267,6 +267,8 @@ public class BattleTests : Host {
 		Run(0.02f);
 		Assert.True(enemy.GetComponent<Animator>().GetBool("Falling"));
 		Place(enemy, new Vector3(-5, 0, 20)).IsDeployed = true;
+		// A second enemy in the sight sphere but behind the friend does not undo the target.
+		Place(Layouts.Enemies[1], new Vector3(-5, 0, -12));
 		Run(0.3f);
 		Assert.True(friend.IsDeployed);
 		Assert.Equal(enemy.transform, friend.Target);
@@ -365,9 +367,12 @@ public class BattleTests : Host {
 	[Fact]
 	public void TankSpawnsDrivesAndFiresWhenTurretAligned() {
 		LoadBattle();
-		Remove(Layouts.Chopper, Layouts.Carrier, Layouts.Friends[1], Layouts.Friends[2]);
+		Remove(Layouts.Chopper, Layouts.Carrier, Layouts.Friends[2]);
 		NPCAI friend = Layouts.Friends[0];
 		friend.enabled = false;
+		// A second friend in the sight sphere but behind the tank does not undo the target.
+		Layouts.Friends[1].enabled = false;
+		Layouts.Friends[1].transform.position = new Vector3(-15, 0, 75);
 		TankAI tank = Layouts.Tank;
 		tank.Gun.lethality = 0;
 		Run(11.9f);

@@ -66,9 +66,11 @@ public class NPCSight : MonoBehaviour
         {
             foreach (Transform enemy in EnemiesInSight)
             {
-                // Only runs while there is no target. The root's tag is the one passed on to the
-                // line-of-sight check.
+                // Only runs while there is no target, and stops at the first enemy that becomes it.
+                // The root's tag is the one passed on to the line-of-sight check.
                 CheckEnemyInSIght(enemy, enemy.tag);
+                if (ai.Target)
+                    break;
             }
         }
     }

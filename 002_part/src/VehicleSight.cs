@@ -22,10 +22,12 @@ public class VehicleSight : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!Target) {
-			// With no target, every candidate is checked, and any that passes the sight test
-			// becomes Target.
+			// With no target, candidates are checked in turn, and the first that passes the sight
+			// test becomes Target.
 			foreach (Transform trans in EnemiesInSight) {
 				CheckEnemyInSIght (trans, trans.tag);
+				if (Target)
+					break;
 			}
 		} else {	//Already in combat. Keep targeting
 			CheckEnemyInSIght (Target, Target.tag);
