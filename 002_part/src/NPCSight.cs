@@ -55,8 +55,11 @@ public class NPCSight : MonoBehaviour
     {
         if (EnemiesInSight.Contains(other.transform.root))
         {
-            enemyInSight = false;
-            ai.Target = null;
+            if (ai.Target == other.transform.root)
+            {
+                enemyInSight = false;
+                ai.Target = null;
+            }
             EnemiesInSight.Remove(other.transform.root);
         }
     }

@@ -53,11 +53,12 @@ public class VehicleSight : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other){
-		// Any tracked object leaving the trigger clears Target, even if it was not the current
-		// target.
+		// A tracked object leaving the trigger clears Target only if it was the current target.
 		if (EnemiesInSight.Contains (other.transform.root)) {
-			enemyInSight = false;
-			Target = null;
+			if (Target == other.transform.root) {
+				enemyInSight = false;
+				Target = null;
+			}
 			EnemiesInSight.Remove (other.transform.root);
 		}
 	}
