@@ -242,6 +242,7 @@ public class BattleTests : Host {
 		Assert.False(h.ShouldTakeCover);
 
 		h.Health = 0;
+		h.Health = -10;
 		Assert.Equal(1, PlayerPrefs.GetInt("Score"));
 		Assert.True(anim.GetBool("Dead"));
 		Assert.False(anim.enabled);

@@ -20,13 +20,14 @@ public class MyNPCHealth : MonoBehaviour
         {
             // Every set counts as a hit, even one that raises health: it fires Hurt, starts cover
             // and plays the hurt sound.
+            bool wasAlive = health > 0;
             health = value;
             anim.SetTrigger("Hurt");
             StartCoroutine("Cover");
 			src.PlayOneShot (hurtSound);
-            // Each set at or below zero adds a point to the stored Score and starts another body
-            // removal, so repeated hits on a dead soldier count again.
-            if (health <= 0)
+            // Only the set that brings health to zero or below adds a point to the stored Score and
+            // starts the body removal, so further hits on a dead soldier count for nothing.
+            if (health <= 0 && wasAlive)
             {
                 PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                 anim.SetBool("Dead", true);
