@@ -19,12 +19,13 @@ public class MyNPCHealth : MonoBehaviour
         set
         {
             // Every set counts as a hit, even one that raises health: it fires Hurt, starts cover
-            // and plays the hurt sound.
+            // and, while health stays above zero, plays the hurt sound.
             bool wasAlive = health > 0;
             health = value;
             anim.SetTrigger("Hurt");
             StartCoroutine("Cover");
-			src.PlayOneShot (hurtSound);
+			if (health > 0)
+				src.PlayOneShot (hurtSound);
             // Only the set that brings health to zero or below adds a point to the stored Score and
             // starts the body removal, so further hits on a dead soldier count for nothing.
             if (health <= 0 && wasAlive)
@@ -32,8 +33,8 @@ public class MyNPCHealth : MonoBehaviour
                 PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                 anim.SetBool("Dead", true);
                 anim.enabled = false;
-				// The hurt clip started just above is usually still playing, so the death clip is
-				// often skipped.
+				// No hurt clip is started by this hit, so the death clip plays unless an earlier one
+				// is still playing.
 				if (!src.isPlaying)
                 {
 					src.PlayOneShot (DieSound);
