@@ -30,7 +30,8 @@ public class ScreenTouch : MonoBehaviour {
 
 	private float AimSensitivity;
 	Vector2 tchStrtPos = Vector2.zero;
-	Vector2[] TouchStartPos = new Vector2[2];
+	// Start positions by fingerId: a touch's index shifts when an earlier finger lifts.
+	Dictionary<int, Vector2> TouchStartPos = new Dictionary<int, Vector2>();
 	bool drawJoy = false;
 	Vector2 startPos;
 	RectTransform movjoyRect;
@@ -73,17 +74,18 @@ public class ScreenTouch : MonoBehaviour {
 			mvmntB = true;
 		}
 			
-		// Only the first two touches are read, matching the length of TouchStartPos.
-		for (int i = 0; i < Input.touchCount && i < TouchStartPos.Length; i++) {
+		// Only the first two touches are read.
+		for (int i = 0; i < Input.touchCount && i < 2; i++) {
 			Touch tch = Input.GetTouch (i);
 
 			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, tch.position) && tch.phase == TouchPhase.Began) {
-				TouchStartPos [i] = tch.position;
+				TouchStartPos [tch.fingerId] = tch.position;
 			}
 
 			// Aim comes only from touches that started outside the joystick rect, so dragging the
 			// stick never turns the view.
-			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, TouchStartPos [i])) {
+			TouchStartPos.TryGetValue (tch.fingerId, out tchStrtPos);
+			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, tchStrtPos)) {
 				autoTargetSelected = false;
 				AimV = tch.deltaPosition.y * AimSensitivity;
 				AimH = tch.deltaPosition.x * AimSensitivity;
@@ -147,18 +149,19 @@ public class ScreenTouch : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		for (int i = 0; i < Input.touchCount && i < TouchStartPos.Length; i++) {
+		for (int i = 0; i < Input.touchCount && i < 2; i++) {
 			if (Input.GetTouch (i).phase == TouchPhase.Began) {
-				TouchStartPos [i] = Input.GetTouch (i).position;
+				TouchStartPos [Input.GetTouch (i).fingerId] = Input.GetTouch (i).position;
 				drawJoy = true;
 			} else if (Input.GetTouch (i).phase == TouchPhase.Ended || Input.GetTouch (i).phase == TouchPhase.Canceled) {
 				drawJoy = false;
 			}
 
-			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, Input.GetTouch(i).position) && !RectTransformUtility.RectangleContainsScreenPoint(movjoyRect, TouchStartPos[i])) {
+			TouchStartPos.TryGetValue (Input.GetTouch (i).fingerId, out tchStrtPos);
+			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, Input.GetTouch(i).position) && !RectTransformUtility.RectangleContainsScreenPoint(movjoyRect, tchStrtPos)) {
 				// GUI y runs downward while touch y runs upward, hence Screen.height - y. The
 				// marker is a square one tenth of the screen width.
-				GUI.DrawTexture (new Rect(new Vector2 ( 0f + TouchStartPos[i].x - Screen.width * 0.1f * 0.5f, Screen.height - TouchStartPos[i].y - Screen.height * 0.1f * 1.25f), new Vector2(Screen.width * 0.1f, Screen.width * 0.1f)), joyImage);			
+				GUI.DrawTexture (new Rect(new Vector2 ( 0f + tchStrtPos.x - Screen.width * 0.1f * 0.5f, Screen.height - tchStrtPos.y - Screen.height * 0.1f * 1.25f), new Vector2(Screen.width * 0.1f, Screen.width * 0.1f)), joyImage);			
 			}
 
 		}
