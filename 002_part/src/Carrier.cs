@@ -90,7 +90,7 @@ public class Carrier : MonoBehaviour {
 		print(currTroops+" currtroops");
 		// Seat choice follows currTroops, so callers must check hasSpace first.
 		troop.localPosition = AllSeats[currTroops].transform.localPosition;		
-		troop.LookAt(transform.forward * 5);		
+		troop.LookAt(troop.position + transform.forward * 5);		
 		currTroops++;
 	}
 
