@@ -64,7 +64,7 @@ public class NPCAI : MonoBehaviour
         // Puts the gun back in the hands: it becomes kinematic again after being dropped at death.
         Gun.GetComponent<Rigidbody>().isKinematic = true;
         Gun.transform.localPosition = GunDefaultPos;
-        Gun.transform.LookAt(transform.forward * 2);
+        Gun.transform.LookAt(Gun.transform.position + transform.forward * 2);
         myhlth.Health = 100;
     }
     void Start()
