@@ -172,8 +172,8 @@ public class NPCAI : MonoBehaviour
     }
     void MakeFiringDecision () {
         // Reseeding from the clock's milliseconds changes the global Random state for every
-        // caller.
-        Random.seed = System.DateTime.Now.Millisecond;
+        // caller. The instance ID keeps soldiers that decide in the same frame from rolling alike.
+        Random.seed = System.DateTime.Now.Millisecond + GetInstanceID();
         // Roughly every 3 s there is an even chance the soldier holds fire until the next
         // decision.
         StopFiring = Random.Range(0, 2) == 0;

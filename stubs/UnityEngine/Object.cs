@@ -10,6 +10,11 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 		internal bool destroyed;
+		static int lastId;
+		readonly int id = ++lastId;
+
+		// Distinct for every object.
+		public int GetInstanceID() { return id; }
 
 		// As in Unity, a destroyed object tests false and equals null.
 		internal virtual bool alive { get { return !destroyed; } }
