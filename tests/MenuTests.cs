@@ -109,6 +109,13 @@ public class MenuTests : Host {
 		// Within the minute no life is added.
 		Run(1);
 		Assert.Equal(4, PlayerPrefs.GetInt("Lives"));
+		// Bought lives are not cut to 5, by a refill or by starting a level.
+		PlayerPrefs.SetInt("Lives", 200);
+		PlayerPrefs.SetString("LastTimeLifeGiven", "");
+		LoadMenu();
+		Application.LoadLevel(1);
+		Assert.Equal(199, PlayerPrefs.GetInt("Lives"));
+		LoadMenu();
 
 		PlayerPrefs.SetInt("Lives", 0);
 		Menu.LoadLevel(5);

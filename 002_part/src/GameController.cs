@@ -41,8 +41,9 @@ public class GameController : MonoBehaviour
 
 		aliveVeshicles = VehicleSet.Length > 0;
 
-		// Starting a level costs one life. The saved count is kept within 0..5 and defaults to 5.
-		PlayerPrefs.SetInt ("Lives",Mathf.Clamp(PlayerPrefs.GetInt("Lives",5)-1,0,5));
+		// Starting a level costs one life. The saved count stays at 0 or above and defaults to 5;
+		// a bought count above 5 is not cut.
+		PlayerPrefs.SetInt ("Lives",Mathf.Clamp(PlayerPrefs.GetInt("Lives",5)-1,0,Mathf.Max(5,PlayerPrefs.GetInt("Lives",5))));
 
 		// Build indices 10 and 20 have no next level to load.
 		if (Application.loadedLevel == 10 || Application.loadedLevel == 20)
@@ -137,8 +138,8 @@ public class GameController : MonoBehaviour
             GameControls.SetActive (false);
             SuccessMenu.SetActive (true);
 
-            // A win gives back a life, capped at 5.
-            PlayerPrefs.SetInt ("Lives", Mathf.Clamp (PlayerPrefs.GetInt ("Lives", 5) + 1, 0, 5));
+            // A win gives back a life, capped at 5 unless a bought count is above that.
+            PlayerPrefs.SetInt ("Lives", Mathf.Clamp (PlayerPrefs.GetInt ("Lives", 5) + 1, 0, Mathf.Max (5, PlayerPrefs.GetInt ("Lives", 5) + 1)));
             
             lb.OnAddScoreToLeaderBorad();
 

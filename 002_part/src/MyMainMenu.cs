@@ -68,10 +68,10 @@ public class MyMainMenu : MonoBehaviour {
     }
     void Update() {
         // Once more than a minute has passed, one life is added per whole elapsed minute, capped
-        // at 5. For example, 3 lives and 2.5 minutes gives 3 + 2 = 5.
+        // at 5. For example, 3 lives and 2.5 minutes gives 3 + 2 = 5. A bought count above 5 is kept.
         if ((DateTime.Now - lastlifegiventime).TotalMinutes > 1) {
             print("Giving Life");
-            PlayerPrefs.SetInt("Lives" , Mathf.Clamp(PlayerPrefs.GetInt("Lives" , 5) + (int) (DateTime.Now - lastlifegiventime).TotalMinutes , 0 , 5));
+            PlayerPrefs.SetInt("Lives" , Mathf.Clamp(PlayerPrefs.GetInt("Lives" , 5) + (int) (DateTime.Now - lastlifegiventime).TotalMinutes , 0 , Mathf.Max(5 , PlayerPrefs.GetInt("Lives" , 5))));
             // The time is stored as text and parsed back, so the in-memory value matches what the
             // next Awake will read.
             PlayerPrefs.SetString("LastTimeLifeGiven" , DateTime.Now.ToString());
