@@ -142,13 +142,14 @@ public class BattleTests : Host {
 		Run(0.02f);
 		Assert.Equal(20, ScreenTouch.AimH);
 		Assert.Equal(8, ScreenTouch.AimV);
+		Run(0.02f);
+		Assert.True(ScreenTouch.autoTargetSelected);
+		Assert.Equal(0, ScreenTouch.AimH);
 		// The aiming finger lifts while a finger on the stick stays down and becomes the first touch.
 		Input.touches = new[] { new Touch { position = new Vector2(810, 404), phase = TouchPhase.Ended }, new Touch { fingerId = 1, position = new Vector2(100, 100), phase = TouchPhase.Began } };
 		Run(0.02f);
 		Input.touches = new[] { new Touch { fingerId = 1, position = new Vector2(109, 109), deltaPosition = new Vector2(9, 9), phase = TouchPhase.Moved } };
 		Run(0.02f);
-		Assert.True(ScreenTouch.autoTargetSelected);
-		Assert.Equal(0, ScreenTouch.AimH);
 		Assert.True(ScreenTouch.autoTargetSelected);
 		Assert.Equal(0, ScreenTouch.AimH);
 
