@@ -31,7 +31,7 @@ public static class Layouts {
 	public static MyClassicJoy Joystick;
 	public static AmmoText Ammo;
 	public static Text AmmoLabel;
-	public static Tlkt Sign;
+	public static LookAtPlayer Sign;
 	public static Slider HealthBar;
 	public static Transform[] CoverPoints;
 
@@ -200,7 +200,7 @@ public static class Layouts {
 		AutoAim.crosshairTexture = Make("Crosshair", canvas.transform, Vector3.zero, typeof(GUITexture)).GetComponent<GUITexture>();
 		Designator = player.GetComponent<TargetDesignator>();
 		Designator.RayOriginator = Make("Designator", player.transform, new Vector3(0, 0.5f, 0.5f)).transform;
-		Sign = Make<Tlkt>("Sign");
+		Sign = Make<LookAtPlayer>("Sign");
 		Sign.transform.position = new Vector3(10, 0, -30);
 		Sign.player = player.transform;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Tlkt : MonoBehaviour {
+public class LookAtPlayer : MonoBehaviour {
 
 	public Transform player;
 
