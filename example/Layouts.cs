@@ -95,7 +95,7 @@ public static class Layouts {
 		Store = Make("Store", typeof(ButtonActions), typeof(Initializestore)).GetComponent<ButtonActions>();
 		LeaderBoard = Make<CheckScript>("LeaderBoard");
 		LeaderBoard.tag = "LeaderBoard";
-		LeaderBoard.leaderboard = DefaultIAPClass.leaderboard_best_scorer;
+		LeaderBoard.leaderboard = LeaderboardIds.leaderboard_best_scorer;
 		Ears = Make("Camera", typeof(Camera), typeof(AudioListener), typeof(SoundPrefs)).GetComponent<AudioListener>();
 		Grass = Make("Grass", typeof(Renderer), typeof(WaveAnimator)).GetComponent<Renderer>();
 		Grass.material.SetVector("_WaveAndDistance", new Vector4(0, 0, 0, 1));

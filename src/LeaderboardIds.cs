@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class DefaultIAPClass {
+public static class LeaderboardIds {
 
 	/// <summary>
 	/// Identifier of the online leaderboard that receives the best score.
