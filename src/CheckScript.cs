@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 
   
 
@@ -33,18 +32,15 @@ public class CheckScript : MonoBehaviour {
 		});
 	}
 
-	static System.Action<bool> rb;
-
 	public void OnShowLeaderBoard(){
 		PlayGamesPlatform.Instance.ShowLeaderboardUI (leaderboard);
 	}
 
-	static System.Action<bool> rd;
 	public void OnAddScoreToLeaderBorad(){
 
 		// When the user is not signed in, nothing is reported and no callback runs.
 		if (Social.localUser.authenticated) {
-			Social.ReportScore ((long)1000, leaderboard, (bool success) => {
+			Social.ReportScore (1000, leaderboard, (bool success) => {
 				if(success)
 				{
 					Debug.Log("Update Score Success");

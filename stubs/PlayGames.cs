@@ -29,11 +29,6 @@ namespace UnityEngine
 	}
 }
 
-namespace GooglePlayGames.BasicApi
-{
-	class Namespace { }
-}
-
 namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform, ILocalUser
