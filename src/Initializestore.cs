@@ -1,7 +1,6 @@
 using UnityEngine;
 using Soomla.Store;
 using System.Collections.Generic;
-using SimpleJSON;
 
 public class Initializestore : MonoBehaviour {
 	

@@ -1,5 +1,4 @@
-// Replacements for the first-person player package (FPSPlayer, AmmoText) and the SimpleJSON library,
-// of which the game uses only the namespace.
+// Replacements for the first-person player package (FPSPlayer, AmmoText).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,9 +19,4 @@ public class FPSPlayer : MonoBehaviour
 public class AmmoText : MonoBehaviour
 {
 	public int ammoGui, ammoGui2;
-}
-
-namespace SimpleJSON
-{
-	class Namespace { }
 }
