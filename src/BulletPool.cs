@@ -16,7 +16,7 @@ public class BulletPool : MonoBehaviour
 		
 		for (int i = 0; i < BulletPoolSize; i++) 
 		{
-			BulletBag [i] = (Instantiate (Bullet, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject).GetComponent<BulletMvmnt>();
+			BulletBag [i] = (Instantiate (Bullet, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<BulletMvmnt>();
 		}
 	}
 

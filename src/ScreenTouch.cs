@@ -161,7 +161,7 @@ public class ScreenTouch : MonoBehaviour {
 			if (!RectTransformUtility.RectangleContainsScreenPoint (movjoyRect, Input.GetTouch(i).position) && !RectTransformUtility.RectangleContainsScreenPoint(movjoyRect, tchStrtPos)) {
 				// GUI y runs downward while touch y runs upward, hence Screen.height - y. The
 				// marker is a square one tenth of the screen width.
-				GUI.DrawTexture (new Rect(new Vector2 ( 0f + tchStrtPos.x - Screen.width * 0.1f * 0.5f, Screen.height - tchStrtPos.y - Screen.height * 0.1f * 1.25f), new Vector2(Screen.width * 0.1f, Screen.width * 0.1f)), joyImage);			
+				GUI.DrawTexture (new Rect(new Vector2 ( tchStrtPos.x - Screen.width * 0.1f * 0.5f, Screen.height - tchStrtPos.y - Screen.height * 0.1f * 1.25f), new Vector2(Screen.width * 0.1f, Screen.width * 0.1f)), joyImage);			
 			}
 
 		}

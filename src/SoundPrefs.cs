@@ -7,6 +7,6 @@ public class SoundPrefs : MonoBehaviour {
 	void Awake(){
 		myears = GetComponent<AudioListener> ();
 		// Sounds defaults to 1, so audio stays on until 0 is saved.
-		myears.enabled = PlayerPrefs.GetInt ("Sounds", 1) == 1 ? true : false;
+		myears.enabled = PlayerPrefs.GetInt ("Sounds", 1) == 1;
 	}
 }
