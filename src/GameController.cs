@@ -25,7 +25,7 @@ public class GameController : MonoBehaviour
 	private int EnemyCount;
 	private Slider healthbar;
 
-    private bool aliveVeshicles;
+    private bool aliveVehicles;
 
 	void Awake()
     {
@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour
 		GameOverMenu.SetActive (false);
 		InvokeRepeating ("CheckEnemies", 0, 3);
 
-		aliveVeshicles = VehicleSet.Length > 0;
+		aliveVehicles = VehicleSet.Length > 0;
 
 		// Starting a level costs one life. The saved count stays at 0 or above and defaults to 5;
 		// a bought count above 5 is not cut.
@@ -106,13 +106,13 @@ public class GameController : MonoBehaviour
 	
 	private void CheckEnemies()
 	{
-        aliveVeshicles = false;
+        aliveVehicles = false;
 
         foreach (GameObject g in VehicleSet)
         {
             if (g)
             {
-                aliveVeshicles = true;
+                aliveVehicles = true;
                 break;
             }
         }
@@ -121,7 +121,7 @@ public class GameController : MonoBehaviour
 
         // A win needs the spawn quota used up, no active BadGuy objects and every vehicle
         // destroyed.
-        if (mypool.AllEnemiesEliminated && EnemyCount <= 0 && !aliveVeshicles)
+        if (mypool.AllEnemiesEliminated && EnemyCount <= 0 && !aliveVehicles)
         {
 
             // InvokeRepeating runs on scaled time, so freezing time here stops this check from

@@ -71,13 +71,13 @@ public class NPCSight : MonoBehaviour
             {
                 // Only runs while there is no target, and stops at the first enemy that becomes it.
                 // The root's tag is the one passed on to the line-of-sight check.
-                CheckEnemyInSIght(enemy, enemy.tag);
+                CheckEnemyInSight(enemy, enemy.tag);
                 if (ai.Target)
                     break;
             }
         }
     }
-    void CheckEnemyInSIght(Transform other, string opptag)
+    void CheckEnemyInSight(Transform other, string opptag)
     {
         enemyInSight = false;
         Vector3 direction = other.transform.position - transform.position;

@@ -30,10 +30,10 @@ public class TankAI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (mysight.Target) {
-			float rotationAmont = Vector3.Dot( Turret.right - new Vector3(0f,Turret.position.y,0f), mysight.Target.position - new Vector3(0f,mysight.Target.position.y,0f) - (Turret.position   - new Vector3(0f,Turret.position.y,0f)));
-			Turret.Rotate (Turret.up, rotationAmont);
+			float rotationAmount = Vector3.Dot( Turret.right - new Vector3(0f,Turret.position.y,0f), mysight.Target.position - new Vector3(0f,mysight.Target.position.y,0f) - (Turret.position   - new Vector3(0f,Turret.position.y,0f)));
+			Turret.Rotate (Turret.up, rotationAmount);
 			// The gun aims and fires only once the remaining turret turn is under 0.2.
-			if(Mathf.Abs(rotationAmont) < 0.2f){
+			if(Mathf.Abs(rotationAmount) < 0.2f){
 				Gun.transform.LookAt (Vector3.Lerp (Gun.transform.position + Gun.transform.forward * 2f, mysight.Target.position - AimRotErrorVector, 5f * Time.deltaTime));
 				Debug.DrawLine (Gun.transform.position, mysight.Target.position + mysight.Target.up*0.5f,Color.red);
 				Gun.Fire ();	

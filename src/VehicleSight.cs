@@ -25,12 +25,12 @@ public class VehicleSight : MonoBehaviour {
 			// With no target, candidates are checked in turn, and the first that passes the sight
 			// test becomes Target.
 			foreach (Transform trans in EnemiesInSight) {
-				CheckEnemyInSIght (trans, trans.tag);
+				CheckEnemyInSight (trans, trans.tag);
 				if (Target)
 					break;
 			}
 		} else {	//Already in combat. Keep targeting
-			CheckEnemyInSIght (Target, Target.tag);
+			CheckEnemyInSight (Target, Target.tag);
 			// The check above may have cleared Target, so it is tested again before reading
 			// activeSelf. Deactivated targets are removed from the list.
 			if (Target && !Target.gameObject.activeSelf) {
@@ -63,7 +63,7 @@ public class VehicleSight : MonoBehaviour {
 		}
 	}
 
-	void CheckEnemyInSIght(Transform other, string opptag){
+	void CheckEnemyInSight(Transform other, string opptag){
 		enemyInSight = false;
 		Vector3 direction = other.transform.position - transform.position; // create a vector towards the opponent and store the angle between it and forward.
 		float angle = Vector3.Angle(direction, transform.forward);
